@@ -96,6 +96,12 @@ public class EditorScene
         return word == on || (word == off ? false : throw new FormatException(word + " is neither " + on + " nor " + off));
     }
 
+    // Each quick slot's sprite, or hidden.
+    public string[] QuickSlots()
+    {
+        return Manager.Inventory.QuickSlot.Select(slot => slot.GetImageActive() ? slot.MainSprite.spriteName : "hidden").ToArray();
+    }
+
     // What the screen would show.
     public void Print(TextWriter output)
     {
@@ -116,7 +122,7 @@ public class EditorScene
                 }
             }
         }
-        output.WriteLine("quick slots: " + string.Join(" ", popup.QuickSlot.Select(slot => slot.GetImageActive() ? slot.MainSprite.spriteName : "hidden")));
+        output.WriteLine("quick slots: " + string.Join(" ", QuickSlots()));
         output.WriteLine("popup y: " + popup.transform.localPosition.y);
         output.WriteLine($"selected item: {EditorMap.SelectItem?.MainSprite.spriteName ?? "none"}, target board: {target}");
         if (InventoryPopup.DropItem != null)

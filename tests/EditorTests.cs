@@ -13,8 +13,6 @@ public class EditorTests
 
     private EditorItem Item(string sprite) => (EditorItem)scene.Find(sprite);
 
-    private string[] QuickSlots() => Popup.QuickSlot.Select(slot => slot.GetImageActive() ? slot.MainSprite.spriteName : "hidden").ToArray();
-
     [Fact]
     public void StartRunsEachLineAndPrintsTheScreen()
     {
@@ -56,18 +54,18 @@ public class EditorTests
     {
         Item("tree_01").OnClick();
 
-        Assert.Equal(new[] { "tree_01", "hidden", "hidden" }, QuickSlots());
+        Assert.Equal(new[] { "tree_01", "hidden", "hidden" }, scene.QuickSlots());
         Assert.Same(Item("tree_01").data, Popup.QuickSlot[0].data);
 
         Item("rock_1").OnClick();
         Item("house").OnClick();
         Item("tree_01").OnClick();
 
-        Assert.Equal(new[] { "tree_01", "rock_1", "house" }, QuickSlots());
+        Assert.Equal(new[] { "tree_01", "rock_1", "house" }, scene.QuickSlots());
 
         Popup.QuickSlot[1].OnClick();
 
-        Assert.Equal(new[] { "tree_01", "hidden", "house" }, QuickSlots());
+        Assert.Equal(new[] { "tree_01", "hidden", "house" }, scene.QuickSlots());
 
         Popup.gameObject.SetActive(false);
         Item("house").OnClick();
