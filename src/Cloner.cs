@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
  
 /// <summary>
@@ -20,22 +21,27 @@ public class Cloner
         }
  
         // å†å¸°çš„ã«è¤‡è£½å‡¦ç†
-        return (T)Process(obj);
+        return (T)Process(obj, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
     }
  
     /// <summary>
     /// æ·±ã„ã‚³ãƒ”ãƒ¼å‡¦ç†ã‚’è¡Œã„ã¾ã™ï¼ˆå†å¸°ï¼‰
     /// </summary>
-    private static object Process(object obj)
+    private static object Process(object obj, Dictionary<object, object> copies)
     {
         if (obj == null)
             return null;
  
+        // An object already met is copied once, so back-references and shared objects keep their
+        // shape in the copy.
+        if (copies.TryGetValue(obj, out object done))
+            return done;
+
         Type type = obj.GetType();
  
-        // Value types and strings are returned as-is; boxing already copies a value and strings
-        // are immutable, so sharing them is harmless.
-        if (type.IsValueType || type == typeof(string))
+        // Primitives, enums and strings are returned as-is; boxing already copies a value and strings
+        // are immutable, so sharing them is harmless. Other structs are copied field by field below.
+        if (type.IsPrimitive || type.IsEnum || type == typeof(string))
         {
             // å€¤åž‹ã®å ´åˆã¯ãã®ã¾ã¾æˆ»ã™
             return obj;
@@ -48,29 +54,27 @@ public class Cloner
             // Each element is copied recursively into a new array of the same element type and
             // length.
             Array copied = Array.CreateInstance(elementType, array.Length);
+            copies.Add(obj, copied);
             for (int i = 0; i < array.Length; i++)
             {
-                copied.SetValue(Process(array.GetValue(i)), i);
+                copied.SetValue(Process(array.GetValue(i), copies), i);
             }
             return Convert.ChangeType(copied, obj.GetType());
         }
-        else if (type.IsClass)
+        else if (type.IsClass || type.IsValueType)
         {
             // ã‚¯ãƒ©ã‚¹ã®å ´åˆã¯ã‚¤ãƒ³ã‚¹ã‚¿ãƒ³ã‚¹ã‚’ç”Ÿæˆã—ã¦ãƒ•ã‚£ãƒ¼ãƒ«ãƒ‰æ¯Žã«å€¤ã‚’æ ¼ç´ï¼ˆå†å¸°ï¼‰
             object copied = Activator.CreateInstance(obj.GetType());
-            // Only fields declared on this type are read; private fields inherited from base
-            // classes are not returned by GetFields and keep their constructor defaults.
-            FieldInfo[] fields = type.GetFields( BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance );
+            copies.Add(obj, copied);
+            // The fields of this type and of each base class are read, private ones included; a null
+            // field is copied as null.
+            List<FieldInfo> fields = new List<FieldInfo>();
+            for (Type declaring = type; declaring != null; declaring = declaring.BaseType)
+                fields.AddRange(declaring.GetFields( BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly ));
             foreach (FieldInfo field in fields)
             {
                 object fieldValue = field.GetValue(obj);
-                // Null fields are skipped, leaving whatever value the new instance's constructor
-                // assigned.
-                if (fieldValue == null)
-                    continue;
-                // There is no tracking of visited objects, so a reference cycle recurses without
-                // end, and a shared object is copied once per reference.
-                field.SetValue(copied, Process(fieldValue));
+                field.SetValue(copied, Process(fieldValue, copies));
             }
             return copied;
         }

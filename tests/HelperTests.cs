@@ -16,6 +16,16 @@ public class HelperTests
     {
     }
 
+    private class Named
+    {
+        public string Name { get; set; } = "unnamed";
+    }
+
+    private class Node : Named
+    {
+        public Node Parent;
+    }
+
     [Fact]
     public void DeepCopyCopiesListsAndArraysWithoutSharingThem()
     {
@@ -34,6 +44,15 @@ public class HelperTests
         Assert.NotSame(data, copied[0]);
         Assert.Equal("tree_01", copied[0].SpriteName);
         Assert.Null(copied[1]);
+
+        var child = new Node { Name = "child", Parent = new Node { Name = "root" } };
+        child.Parent.Parent = child;
+
+        Node node = Cloner.DeepCopy(child);
+
+        Assert.Equal(("child", "root"), (node.Name, node.Parent.Name));
+        Assert.Same(node, node.Parent.Parent);
+        Assert.NotSame(child.Parent, node.Parent);
     }
 
     [Fact]
