@@ -38,15 +38,15 @@ public class EditorItem : MonoBehaviour
 
         // Digits, hyphens and underscores are stripped so sprites that differ only by number group
         // together, e.g. "tree_01" and "tree-2" both become "tree".
-        string CallByNameSpriteNumber = Regex.Replace(MainSprite.spriteName, "[\\d-]", string.Empty);
-        CallByNameSpriteNumber = CallByNameSpriteNumber.Replace("_", string.Empty);
+        string strippedName = Regex.Replace(MainSprite.spriteName, "[\\d-]", string.Empty);
+        strippedName = strippedName.Replace("_", string.Empty);
         // Every atlas sprite with the same stripped name, including the current one, is listed as
         // a variant.
         for (int i = 0; i < atlas.spriteList.Count; i++)
         {
-            string newMainSprite = Regex.Replace(atlas.spriteList[i].name, "[\\d-]", string.Empty);
-            newMainSprite = newMainSprite.Replace("_", string.Empty);
-            if (CallByNameSpriteNumber == newMainSprite)
+            string strippedAtlasName = Regex.Replace(atlas.spriteList[i].name, "[\\d-]", string.Empty);
+            strippedAtlasName = strippedAtlasName.Replace("_", string.Empty);
+            if (strippedName == strippedAtlasName)
             {
                 data.SpriteNameMenu.Add(atlas.spriteList[i].name);
             }
