@@ -59,7 +59,7 @@ public class Cloner
             {
                 copied.SetValue(Process(array.GetValue(i), copies), i);
             }
-            return Convert.ChangeType(copied, obj.GetType());
+            return copied;
         }
         else if (type.IsClass || type.IsValueType)
         {
