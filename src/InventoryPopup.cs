@@ -86,7 +86,7 @@ public class InventoryPopup : MonoBehaviour
         {
             // DropItem must be the dragged item, otherwise a stale drag cannot write into the
             // target.
-            if (TargetItem != null && DropItem == item)
+            if (DropItem == item)
             {
                 //타겟에 DropItem을 할수 있도록 한다.
                 TargetItem.data = DropItem.data;
