@@ -17,17 +17,17 @@ public class EditorMap : MonoBehaviour
     /// <summary>
     /// Fixed 9 by 9 grid, so Boards[x][y] takes x and y in 0 to 8.
     /// </summary>
-    private readonly int indexX = 9;
-    private readonly int indexY = 9;
+    private readonly int countX = 9;
+    private readonly int countY = 9;
 
     private void Awake()
     {
         Instance = this;
 
-        Boards = new EditorBoard[indexX][];
+        Boards = new EditorBoard[countX][];
         for(int i = 0; i  < Boards.Length; i++)
         {
-            Boards[i] = new EditorBoard[indexY];
+            Boards[i] = new EditorBoard[countY];
             for(int j = 0; j  < Boards[i].Length; j++)
             {
                 // CreateBoard is a template; each copy is parented under this map and activated
